@@ -1,8 +1,14 @@
-// Does the loader's part (creates the plugin and calls its Awake) and the game's (a player hits a player, then a fall).
 using System.Reflection;
 using PVPDamageReceivedModifier;
 
 typeof(Plugin).GetMethod("Awake", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new Plugin(), null);
+if (args.FirstOrDefault() == "server") new ZNet(int.Parse(args[1]));
+if (args.FirstOrDefault() == "client") new ZNet(args[1], int.Parse(args[2]));
+for (int i = 0; ZNet.instance != null && (ZNet.instance.IsServer() || i < 100); i++)
+{
+    ZNet.instance.Update();
+    Thread.Sleep(10);
+}
 Hit(new Player());
 Hit(null);
 

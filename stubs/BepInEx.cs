@@ -25,7 +25,7 @@ namespace BepInEx.Configuration
 
     public abstract class ConfigEntryBase(string key)
     {
-        public string Key { get; } = key;
+        public readonly string Key = key;
         public abstract object BoxedValue { get; set; }
         public string GetSerializedValue() => Convert.ToString(BoxedValue, CultureInfo.InvariantCulture);
         public void SetSerializedValue(string value) => BoxedValue = Convert.ChangeType(value, BoxedValue.GetType(), CultureInfo.InvariantCulture);

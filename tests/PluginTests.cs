@@ -1,3 +1,5 @@
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using PVPDamageReceivedModifier;
 using Xunit;
@@ -7,7 +9,7 @@ public class PluginTests
     static PluginTests()
     {
         Directory.CreateDirectory("BepInEx/config");
-        File.WriteAllText("BepInEx/config/Dalsalor.PVPDamageReceivedModifier.cfg", "[General]\nm_slash = 1.5\n");
+        File.WriteAllText($"BepInEx/config/{Plugin.PluginGUID}.cfg", "[General]\nm_slash = 1.5\n");
         typeof(Plugin).GetMethod("Awake", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new Plugin(), null);
     }
 
@@ -28,5 +30,28 @@ public class PluginTests
         Assert.Equal(50, Hit(new Player(), null));
         Assert.Equal(50, Hit(new Player(), new Character()));
         Assert.Equal(50, Hit(new Character(), new Player()));
+    }
+
+    private static void JoinServer(TcpListener listener, string version)
+    {
+        new ZNet("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
+        ZPackage package = new();
+        package.Write(version);
+        package.Write("m_pierce");
+        package.Write("2");
+        new ZRpc(listener.AcceptSocket()).Invoke(Plugin.PluginGUID + " ConfigSync", package);
+        SpinWait.SpinUntil(() => { ZNet.instance.Update(); return ZNet.instance.m_peers.Count == 0 || Plugin.m_pierce.Value != 1; }, 5000);
+    }
+
+    [Fact]
+    public void ClientTakesServerValuesOnlyFromASupportedVersion()
+    {
+        TcpListener listener = new(IPAddress.Loopback, 0);
+        listener.Start();
+        JoinServer(listener, "0.9.0");
+        Assert.Empty(ZNet.instance.m_peers);
+        Assert.Equal(1, Plugin.m_pierce.Value);
+        JoinServer(listener, Plugin.Version);
+        Assert.Equal(2, Plugin.m_pierce.Value);
     }
 }

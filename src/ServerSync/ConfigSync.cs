@@ -1,4 +1,5 @@
 using BepInEx.Configuration;
+using HarmonyLib;
 
 namespace ServerSync;
 
@@ -7,9 +8,11 @@ internal class SyncedConfigEntry<T>(ConfigEntry<T> sourceConfig) : OwnConfigEntr
 	public override ConfigEntryBase BaseConfig => sourceConfig;
 }
 
-internal class ConfigSync(string name)
+internal class ConfigSync
 {
-	public readonly string Name = name;
+	private static readonly List<ConfigSync> configSyncs = new();
+
+	public readonly string Name;
 	public string DisplayName;
 	public string CurrentVersion;
 	public string MinimumRequiredVersion;
@@ -19,6 +22,12 @@ internal class ConfigSync(string name)
 	private readonly List<OwnConfigEntryBase> allConfigs = new();
 	private readonly List<CustomSyncedValueBase> allCustomValues = new();
 
+	public ConfigSync(string name)
+	{
+		Name = name;
+		configSyncs.Add(this);
+	}
+
 	public SyncedConfigEntry<T> AddConfigEntry<T>(ConfigEntry<T> configEntry)
 	{
 		SyncedConfigEntry<T> syncedEntry = new(configEntry);
@@ -27,4 +36,50 @@ internal class ConfigSync(string name)
 	}
 
 	public void AddCustomValue(CustomSyncedValueBase customValue) => allCustomValues.Add(customValue);
+
+	private ZPackage VersionPackage()
+	{
+		ZPackage package = new();
+		package.Write(CurrentVersion);
+		foreach (OwnConfigEntryBase entry in allConfigs.Where(entry => entry.SynchronizedConfig && ZNet.instance.IsServer()))
+		{
+			package.Write(entry.BaseConfig.Key);
+			package.Write(entry.BaseConfig.GetSerializedValue());
+		}
+		return package;
+	}
+
+	private void Receive(ZNetPeer peer, ZPackage package)
+	{
+		if (new Version(package.ReadString()) < new Version(MinimumRequiredVersion))
+		{
+			ZNet.instance.Disconnect(peer);
+			return;
+		}
+		if (ZNet.instance.IsServer())
+		{
+			peer.m_rpc.Invoke(Name + " ConfigSync", VersionPackage());
+			return;
+		}
+		while (package.GetPos() < package.Size())
+		{
+			string key = package.ReadString(), value = package.ReadString();
+			allConfigs.FirstOrDefault(entry => entry.SynchronizedConfig && entry.BaseConfig.Key == key)?.BaseConfig.SetSerializedValue(value);
+		}
+		IsSourceOfTruth = false;
+		SourceOfTruthChanged?.Invoke(false);
+	}
+
+	[HarmonyPatch(typeof(ZNet), nameof(ZNet.OnNewConnection))]
+	private static class RegisterRPCPatch
+	{
+		private static void Postfix(ZNetPeer peer)
+		{
+			foreach (ConfigSync configSync in configSyncs)
+			{
+				peer.m_rpc.Register<ZPackage>(configSync.Name + " ConfigSync", (_, package) => configSync.Receive(peer, package));
+				if (!ZNet.instance.IsServer()) peer.m_rpc.Invoke(configSync.Name + " ConfigSync", configSync.VersionPackage());
+			}
+		}
+	}
 }
