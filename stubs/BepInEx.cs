@@ -8,7 +8,7 @@ namespace BepInEx
 {
     public class BepInPlugin(string GUID, string Name, string Version) : Attribute
     {
-        public readonly string GUID = GUID, Name = Name, Version = Version;
+        public readonly string GUID = GUID;
     }
 
     public abstract class BaseUnityPlugin

@@ -41,10 +41,13 @@ internal class ConfigSync
 	{
 		ZPackage package = new();
 		package.Write(CurrentVersion);
-		foreach (OwnConfigEntryBase entry in allConfigs.Where(entry => entry.SynchronizedConfig && ZNet.instance.IsServer()))
+		if (ZNet.instance.IsServer())
 		{
-			package.Write(entry.BaseConfig.Key);
-			package.Write(entry.BaseConfig.GetSerializedValue());
+			foreach (OwnConfigEntryBase entry in allConfigs.Where(entry => entry.SynchronizedConfig))
+			{
+				package.Write(entry.BaseConfig.Key);
+				package.Write(entry.BaseConfig.GetSerializedValue());
+			}
 		}
 		return package;
 	}
