@@ -40,8 +40,7 @@ namespace PVPDamageReceivedModifier
         {
             ConfigEntry<T> configEntry = Config.Bind(group, name, value, description);
 
-            SyncedConfigEntry<T> syncedConfigEntry = configSync.AddConfigEntry(configEntry);
-            syncedConfigEntry.SynchronizedConfig = synchronizedSetting;
+            configSync.AddConfigEntry(configEntry).SynchronizedConfig = synchronizedSetting;
 
             return configEntry;
         }
